@@ -128,8 +128,7 @@ public enum TextureFormat
 public class Texture2D : Object
 {
     byte[] data;
-    public int width { get; private set; }
-    public int height { get; private set; }
+    public int width, height;
 
     public Texture2D(int width, int height)
     {
@@ -232,7 +231,7 @@ public static class Application
 
 public static class Time
 {
-    public static float deltaTime { get; internal set; }
+    public static float deltaTime;
 }
 
 public static class Input
