@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,22 +23,20 @@ public class GameTests
         typeof(ShowProviderLogo).GetField("firstStart", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
     }
 
-    static ChangeLogo Logo()
+    static Scene Run()
     {
-        var logo = new GameObject("Logo").AddComponent<ChangeLogo>();
-        logo.LogoSpr = logo.gameObject.AddComponent<SpriteRenderer>();
-        logo._tempTexture3d = new Texture2D(5, 3);
+        var scene = new Scene();
         PlayerLoop.Frame(0.1f);
-        return logo;
+        return scene;
     }
 
     [Fact]
     public void LogoSpriteFromResourceElseInspectorTexture()
     {
-        Sprite sprite = Logo().LogoSpr.sprite;
+        Sprite sprite = Run().Logo.LogoSpr.sprite;
         Assert.Equal((new Rect(0, 0, 4, 2), new Vector2(0.5f, 0.5f), 1f), (sprite.rect, sprite.pivot, sprite.pixelsPerUnit));
         Application.dataPath = Data;
-        ChangeLogo logo = Logo();
+        ChangeLogo logo = Run().Logo;
         Assert.Same(logo._tempTexture3d, logo.LogoSpr.sprite.texture);
     }
 
@@ -54,55 +51,40 @@ public class GameTests
     [Fact]
     public void DevConsoleAppendsNewLinesOnce()
     {
-        var text = new GameObject("Console").AddComponent<Text>();
-        text.gameObject.AddComponent<DevConsole>();
+        var scene = new Scene();
         foreach (string line in new[] { "a", "a", "", "b" })
         {
             DevConsole.ConsoleLine = line;
             PlayerLoop.Frame(0.1f);
         }
-        Assert.Equal("ab", text.text);
-    }
-
-    static (GameObject, Image, Image, Text) Scene()
-    {
-        var canvas = new GameObject("Canvas");
-        var background = new GameObject("Background").AddComponent<Image>();
-        background.transform.parent = canvas.transform;
-        var splash = new GameObject("Splash").AddComponent<Image>();
-        splash.transform.parent = background.transform;
-        splash.gameObject.AddComponent<ShowProviderLogo>().CanvasParent = canvas;
-        var menu = new GameObject("MainMenu").AddComponent<MainMenu>();
-        menu.muteSoundBtnTXT = menu.gameObject.AddComponent<Text>();
-        PlayerLoop.Frame(0.1f);
-        return (canvas, background, splash, menu.muteSoundBtnTXT);
+        Assert.Equal("ab", scene.Console.text);
     }
 
     [Fact]
     public void SplashFadesAndHides()
     {
-        var (canvas, background, splash, button) = Scene();
-        Assert.Equal((new Vector2(3, 60), new Color(0, 0, 1, 1)), (splash.sizeDelta, background.color));
+        Scene scene = Run();
+        Assert.Equal((new Vector2(3, 60), new Color(0, 0, 1, 1)), (scene.Splash.sizeDelta, scene.Background.color));
         var alphas = new List<float>();
-        while (canvas.activeSelf && alphas.Count < 100)
+        while (scene.Canvas.activeSelf && alphas.Count < 100)
         {
-            alphas.Add(splash.color.a);
+            alphas.Add(scene.Splash.color.a);
             Assert.Equal(0, AudioListener.volume);
             PlayerLoop.Frame(0.1f);
         }
         Assert.Equal(0.5f, alphas[10], 2);
         Assert.Equal(alphas[19], alphas[29]);
         Assert.Equal(0.5f, alphas[40], 2);
-        Assert.Equal((0f, 50, 1f, "Sound: on"), (alphas[0], alphas.Count, AudioListener.volume, button.text));
+        Assert.Equal((0f, 50, 1f, "Sound: on"), (alphas[0], alphas.Count, AudioListener.volume, scene.Menu.muteSoundBtnTXT.text));
     }
 
     [Fact]
     public void KeySkipsSplash()
     {
-        var (canvas, _, _, _) = Scene();
+        Scene scene = Run();
         Input.anyKeyDown = true;
         PlayerLoop.Frame(0.1f);
-        Assert.Equal((false, 1f), (canvas.activeSelf, AudioListener.volume));
+        Assert.Equal((false, 1f), (scene.Canvas.activeSelf, AudioListener.volume));
     }
 
     [Theory]
@@ -117,14 +99,14 @@ public class GameTests
         {
             File.Copy(Data + "Images/" + image, Application.streamingAssetsPath + "/prov.png");
         }
-        Assert.Equal(shown, Scene().Item1.activeSelf);
+        Assert.Equal(shown, Run().Canvas.activeSelf);
     }
 
     [Fact]
     public void LaterSplashHidesAtOnce()
     {
         FirstStart(false);
-        var (canvas, _, _, button) = Scene();
-        Assert.Equal((false, 1f, "Sound: on"), (canvas.activeSelf, AudioListener.volume, button.text));
+        Scene scene = Run();
+        Assert.Equal((false, 1f, "Sound: on"), (scene.Canvas.activeSelf, AudioListener.volume, scene.Menu.muteSoundBtnTXT.text));
     }
 }
