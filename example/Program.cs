@@ -4,7 +4,10 @@ using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
 
-Application.dataPath = args.Length > 0 ? args[0] : "./Assets";
+if (args.Length > 0)
+{
+    Application.dataPath = args[0];
+}
 var scene = new Scene();
 var lines = new BlockingCollection<string>();
 new Thread(() =>
