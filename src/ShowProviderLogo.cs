@@ -136,7 +136,7 @@ public class ShowProviderLogo : MonoBehaviour
         // This starting size is replaced when the image is loaded into the texture.
         Texture2D texture2D = new Texture2D(Screen.width, Screen.height, TextureFormat.RGBA32, false);
 
-        WWW www = new WWW(file_url);
+        using WWW www = new WWW(file_url);
 
         // Spins until the request completes, so the texture is ready before Start continues; this
         // blocks the frame.

@@ -187,7 +187,7 @@ public static class Resources
     }
 }
 
-public class WWW
+public class WWW : System.IDisposable
 {
     readonly byte[] bytes;
     public bool isDone => true;
@@ -206,6 +206,8 @@ public class WWW
     }
 
     public void LoadImageIntoTexture(Texture2D texture) => texture.LoadImage(bytes);
+
+    public void Dispose() { }
 }
 
 public record struct Rect(float x, float y, float width, float height);
